@@ -7,7 +7,7 @@ internal partial class Module1
     /// <summary>
     /// Does not return.
     /// </summary>
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+    [DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     internal extern static void _invalid_parameter_noinfo_noreturn();
@@ -15,7 +15,7 @@ internal partial class Module1
     /// <summary>
     /// Uses StdCall, unlike the C runtime imports around it.
     /// </summary>
-    [DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+    [DllImport("msvcrt.dll", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
@@ -24,7 +24,7 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void* new_array(uint p0);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+    [DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void __ExceptionPtrDestroy(void* p0);
@@ -36,7 +36,7 @@ internal partial class Module1
     /// <summary>
     /// Copied exception data must later be released with __std_exception_destroy.
     /// </summary>
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+    [DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void __std_exception_copy(__std_exception_data* p0, __std_exception_data* p1);
@@ -44,7 +44,7 @@ internal partial class Module1
     /// <summary>
     /// A copied exception pointer must later be released with __ExceptionPtrDestroy.
     /// </summary>
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+    [DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void __ExceptionPtrCopy(void* p0, void* p1);
@@ -91,12 +91,12 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void delete_array(void* p0);
 
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+    [DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     internal extern static unsafe void __std_exception_destroy(__std_exception_data* p0);
 
-    [DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+    [DllImport("KERNEL32.dll", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     internal extern static void Sleep(uint p0);
@@ -104,7 +104,7 @@ internal partial class Module1
     /// <summary>
     /// Ends the process and does not return.
     /// </summary>
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+    [DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     internal extern static void exit(int p0);

@@ -10,43 +10,43 @@ internal partial class Module1
 	/// <summary>
 	/// ThisCall: the first argument is the object the member function runs on.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("kdu_v7AR.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static unsafe jp2_source* jp2_source_ctor(jp2_source* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("kdu_v7AR.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal extern static unsafe bool jp2_source_read_header(jp2_source* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("kdu_v7AR.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static unsafe void kdu_codestream_create(kdu_codestream* p0, kdu_compressed_source* p1, kdu_thread_env* p2);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("kdu_v7AR.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static unsafe void kdu_codestream_destroy(kdu_codestream* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("kdu_v7AR.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static unsafe siz_params* kdu_codestream_access_siz(kdu_codestream* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("kdu_v7AR.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static unsafe void kdu_codestream_get_dims(kdu_codestream* p0, int p1, kdu_dims* p2, [MarshalAs(UnmanagedType.U1)] bool p3);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("kdu_v7AR.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static unsafe int kdu_codestream_get_num_components(kdu_codestream* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("kdu_v7AR.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static unsafe void kdu_codestream_apply_input_restrictions(kdu_codestream* p0, int p1, int p2, int p3, int p4, kdu_dims* p5, kdu_component_access_mode p6);
@@ -55,40 +55,40 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static unsafe void delete(void* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("kdu_v7AR.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static unsafe kdu_stripe_decompressor* kdu_stripe_decompressor_ctor(kdu_stripe_decompressor* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("kdu_v7AR.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static unsafe void kdu_stripe_decompressor_start(kdu_stripe_decompressor* p0, kdu_codestream p1, [MarshalAs(UnmanagedType.U1)] bool p2, [MarshalAs(UnmanagedType.U1)] bool p3, kdu_thread_env* p4, kdu_thread_queue* p5, int p6);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("kdu_v7AR.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal extern static unsafe bool kdu_stripe_decompressor_finish(kdu_stripe_decompressor* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("kdu_v7AR.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal extern static unsafe bool kdu_stripe_decompressor_pull_stripe(kdu_stripe_decompressor* p0, float** p1, int* p2, int* p3, int* p4, int* p5, bool* p6);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("kdu_v7AR.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal extern static unsafe bool kdu_params_get(kdu_params* p0, sbyte* p1, int p2, int p3, int* p4, [MarshalAs(UnmanagedType.U1)] bool p5, [MarshalAs(UnmanagedType.U1)] bool p6, [MarshalAs(UnmanagedType.U1)] bool p7);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("kdu_v7AR.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static unsafe void jp2_family_src_open(jp2_family_src* p0, sbyte* p1, [MarshalAs(UnmanagedType.U1)] bool p2);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("kdu_v7AR.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static unsafe void jp2_family_src_close(jp2_family_src* p0);
@@ -97,12 +97,12 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static unsafe void* _getFiberPtrId();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static void _cexit();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static void abort();
@@ -111,22 +111,22 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static void __security_init_cookie();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static unsafe void** __current_exception_context();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static void terminate();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", ExactSpelling = false, SetLastError = true)]
+	[DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal extern static unsafe void** __current_exception();
@@ -183,7 +183,7 @@ internal partial class Module1
 	/// is created, because SetCompatibleTextRenderingDefault throws once a window exists.
 	/// </summary>
 	[STAThread]
-	internal static int main(string[] args)
+	internal static int Main(string[] args)
 	{
 		Application.EnableVisualStyles();
 		Application.SetCompatibleTextRenderingDefault(false);

@@ -8,6 +8,7 @@ using Steema.TeeChart;
 using Steema.TeeChart.Functions;
 using Steema.TeeChart.Styles;
 using Steema.TeeChart.Tools;
+using grable_horiz;
 namespace SegyJp2Viewer
 {
     public class Section : System.Windows.Forms.Form
@@ -371,7 +372,7 @@ namespace SegyJp2Viewer
             double[] nav_distance_along_track = this.exportui.nav_distance_along_track;
             double num = nav_distance_along_track[nav_distance_along_track.Length - 1];
             int index = 0;
-            int num3 = 0;
+            int num3 = this.sections.Length;
             double i = 0.0;
             // The track is walked in steps of the chosen distance from zero up to the last
             // along-track value; each pass finds the first sample at or beyond the step start and
@@ -429,9 +430,8 @@ namespace SegyJp2Viewer
                     index = length - 1;
                 }
                 Array.Resize<horizongroupFramedescription>(ref this.sections, this.sections.Length + 1);
-                // Index num3 counts up from zero rather than using the array's old length, so
-                // entries that were already in the list are overwritten from the start and the
-                // array only grows when this run adds more views than it held before.
+                // Index num3 starts at the array's old length, so new views go after the
+                // existing ones, as Capture adds them.
                 this.sections[num3] = new horizongroupFramedescription();
                 DateTime now = DateTime.Now;
                 this.sections[num3].datecreated = now;
@@ -563,11 +563,11 @@ namespace SegyJp2Viewer
 
         private void button_previous_Click(object sender, System.EventArgs e)
         {
-            // When nothing is selected, the index goes from -1 to -2 and is reset to 0, so
+            // When nothing is selected, the index would go from -1 to -2, so it is held at 0 and
             // stepping back starts from the first view.
             if ((this.listBox1.Items.Count > 0) && (this.listBox1.SelectedIndex != 0))
             {
-                int index = this.listBox1.SelectedIndex - 1;
+                int index = Math.Max(this.listBox1.SelectedIndex - 1, 0);
                 this.listBox1.SelectedIndex = index;
                 if (this.listBox1.SelectedIndex < 0)
                 {

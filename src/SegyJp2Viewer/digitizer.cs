@@ -88,10 +88,10 @@ namespace SegyJp2Viewer
                     f_wdepthattx = jp2.FileInfo.input_file_contents.segy_contents.binary_trace[0].water_depth_at_tx;
                 }
 
-                // Sound speed defaults to 15000 unless the trace carries a positive subweathering
+                // Sound speed defaults to 1500 unless the trace carries a positive subweathering
                 // velocity. When the trace has no velocity field, the first trace's value is used
                 // instead, if it is positive.
-                f_soundspeed = 15000f;
+                f_soundspeed = 1500f;
 
                 if (jp2.FileInfo.input_file_contents.segy_contents.binary_trace[y].subweathering_velocitySpecified)
                 {
@@ -167,7 +167,7 @@ namespace SegyJp2Viewer
                 }
 
                 if (f_scale_factor_to_metres < this.jp2.FileInfo.bounding_box.minimum_trace_time ||
-              f_scale_factor_to_metres > this.jp2.FileInfo.bounding_box.minimum_trace_time)
+              f_scale_factor_to_metres > this.jp2.FileInfo.bounding_box.maximum_trace_time)
                 {
                     f_scale_factor_to_metres = this.jp2.FileInfo.bounding_box.minimum_trace_time;
                 }
@@ -1300,7 +1300,7 @@ this.horizon_display_lines[selected_horizon].YValues[b]);
             // The list entry changes to name plus colour text. The stored horizon_name stays
             // without the colour.
             this.listBox_horizons.Items[k] = horizon_master.group[0].horizons[k].horizon_name + " : " + this.button_colour.BackColor.ToString();
-            RefreshLine(k);
+            this.tChart1.Refresh();
         }
 
         private void RefreshLine(int horizon_number)
