@@ -1,0 +1,116 @@
+using System.Linq;
+using System.Windows.Forms;
+using grable_horiz;
+using Xunit;
+
+namespace SegyJp2Viewer.Tests
+{
+    public class SectionTests
+    {
+        private static ListBox List(Viewer v) => Viewer.Get<ListBox>(v.Section, "listBox1");
+
+        private static horizongroupFramedescription[] Views(Viewer v) => Viewer.Get<horizongroupFramedescription[]>(v.Section, "sections");
+
+        private static void Capture(Viewer v, double x0, double x1)
+        {
+            v.Section.ZoomTo(x0, x1, -100, -20);
+            Viewer.Press(v.Section, "button_capture_current_Click");
+        }
+
+        private static void Auto(Viewer v, decimal metres)
+        {
+            Viewer.Get<NumericUpDown>(v.Section, "numericUpDown1").Value = metres;
+            Viewer.Press(v.Section, "button_generate_auto_Click");
+        }
+
+        [Fact]
+        public void A_captured_view_is_listed_and_selecting_it_zooms_back_to_it()
+        {
+            using (Viewer v = new Viewer("subbottom.sgyjp2"))
+            {
+                Capture(v, 50, 150);
+                horizongroupFramedescription view = v.Group.framedescription.Single();
+                Assert.Equal(50, view.xtimemin, 0);
+                Assert.Equal(150, view.xtimemax, 0);
+                Assert.Equal(-100, view.ytimemin, new Near(1));
+                double[] along = v.Section.exportui.nav_distance_along_track;
+                Assert.Equal("From  Distance " + along[50] + " to " + along[150] + " : ", List(v).Items[0]);
+
+                v.Section.ZoomTo(0, 299, -200, 0);
+                List(v).SelectedIndex = 0;
+                Assert.Equal(50, v.Chart.Axes.Bottom.Minimum, new Near(1));
+                Assert.Equal(-20, v.Chart.Axes.Left.Maximum, new Near(1));
+            }
+        }
+
+        [Fact]
+        public void Auto_sections_of_1000_metres_go_after_the_views_already_listed()
+        {
+            using (Viewer v = new Viewer("subbottom.sgyjp2"))
+            {
+                Capture(v, 50, 150);
+                // The 2990 m track gives views from 0, 1000 and 2000 m, 100 traces apart.
+                Auto(v, 1000);
+                Assert.Equal(4, List(v).Items.Count);
+                Assert.Equal(new[] { 50.0, 0, 100, 200 }, Views(v).Select(s => s.xtimemin), new Near(1));
+                Assert.Equal(299, Views(v)[3].xtimemax);
+                Assert.Same(Views(v), v.Group.framedescription);
+                v.Section.RefreshSectionListBox();
+                Assert.Equal(4, List(v).Items.Count);
+            }
+        }
+
+        [Fact]
+        public void Next_and_previous_step_through_the_views_from_no_selection()
+        {
+            using (Viewer v = new Viewer("subbottom.sgyjp2"))
+            {
+                Auto(v, 1000);
+                Viewer.Press(v.Section, "button_previous_Click");
+                Assert.Equal(0, List(v).SelectedIndex);
+                Viewer.Press(v.Section, "button_next_Click");
+                Viewer.Press(v.Section, "button_next_Click");
+                Viewer.Press(v.Section, "button_next_Click");
+                Assert.Equal(2, List(v).SelectedIndex);
+                Viewer.Press(v.Section, "button_previous_Click");
+                Assert.Equal(1, List(v).SelectedIndex);
+                Assert.Equal(100, v.Chart.Axes.Bottom.Minimum, new Near(1));
+                Assert.Equal(200, v.Chart.Axes.Bottom.Maximum, new Near(1));
+            }
+        }
+
+        [Fact]
+        public void Deleting_a_view_is_kept_by_save_all()
+        {
+            using (Viewer v = new Viewer("subbottom.sgyjp2"))
+            {
+                Capture(v, 50, 150);
+                Capture(v, 100, 200);
+                List(v).SelectedIndex = 0;
+                Viewer.Press(v.Section, "button2_Click");
+                Assert.Single(List(v).Items);
+                Viewer.Press(v.Section, "button_save_all_Click");
+
+                v.Reopen();
+                Assert.Equal(100, v.Group.framedescription.Single().xtimemin, 0);
+                Assert.Single(List(v).Items);
+            }
+        }
+
+        [Fact]
+        public void Deleting_the_list_is_kept_by_save_all()
+        {
+            using (Viewer v = new Viewer("subbottom.sgyjp2"))
+            {
+                Auto(v, 1000);
+                Viewer.Press(v.Section, "button_save_all_Click");
+                Viewer.Press(v.Section, "button1_Click");
+                Assert.Empty(List(v).Items);
+                Viewer.Press(v.Section, "button_save_all_Click");
+
+                v.Reopen();
+                Assert.Equal(0, v.Section.has_sections());
+            }
+        }
+    }
+}
