@@ -110,7 +110,8 @@ namespace SegyJp2Viewer
 
                 // Two-way time in milliseconds from depth and sound speed: depth × 2000 / speed.
                 // For example, a depth of 75 at a speed of 1500 gives 75 × 2000 / 1500 = 100.
-                linearray[y] = (float)(f_wdepthattx * 2000d / f_soundspeed);
+                // Stored negated, as the bottom pick, so the pick plots downward on the chart.
+                linearray[y] = 0 - (float)(f_wdepthattx * 2000d / f_soundspeed);
             }
 
             double last;

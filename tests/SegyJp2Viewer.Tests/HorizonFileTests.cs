@@ -40,7 +40,7 @@ namespace SegyJp2Viewer.Tests
                 Assert.Equal(traces.Length - 1, pick.picks.Last().x);
                 foreach (horizonpick p in pick.picks)
                 {
-                    Assert.Equal(traces[(int)p.x].water_depth_at_tx * 2000.0 / 1500.0, p.y, 3);
+                    Assert.Equal(-traces[(int)p.x].water_depth_at_tx * 2000.0 / 1500.0, p.y, 3);
                 }
             }
         }
