@@ -1,6 +1,7 @@
 // Stands in for the Steema TeeChart chart library: the Line and Points series and their value lists.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 
 namespace Steema.TeeChart.Styles
@@ -53,28 +54,12 @@ namespace Steema.TeeChart.Styles
         // Zero when there are no values.
         public double Minimum
         {
-            get
-            {
-                double result = values.Count > 0 ? values[0] : 0;
-                foreach (double value in values)
-                {
-                    result = Math.Min(result, value);
-                }
-                return result;
-            }
+            get { return values.Count > 0 ? values.Min() : 0; }
         }
 
         public double Maximum
         {
-            get
-            {
-                double result = values.Count > 0 ? values[0] : 0;
-                foreach (double value in values)
-                {
-                    result = Math.Max(result, value);
-                }
-                return result;
-            }
+            get { return values.Count > 0 ? values.Max() : 0; }
         }
     }
 
