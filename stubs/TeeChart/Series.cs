@@ -10,15 +10,12 @@ namespace Steema.TeeChart.Styles
     public enum ValueListOrder
     {
         None,
-        Ascending,
-        Descending
+        Ascending
     }
 
     public enum PointerStyles
     {
         Rectangle,
-        Circle,
-        Cross,
         DiagCross
     }
 
@@ -120,22 +117,14 @@ namespace Steema.TeeChart.Styles
             using (Pen pen = new Pen(color))
             using (SolidBrush brush = new SolidBrush(color))
             {
-                switch (Style)
+                if (Style == PointerStyles.DiagCross)
                 {
-                    case PointerStyles.Circle:
-                        g.FillEllipse(brush, p.X - r, p.Y - r, 2 * r, 2 * r);
-                        break;
-                    case PointerStyles.Cross:
-                        g.DrawLine(pen, p.X - r, p.Y, p.X + r, p.Y);
-                        g.DrawLine(pen, p.X, p.Y - r, p.X, p.Y + r);
-                        break;
-                    case PointerStyles.DiagCross:
-                        g.DrawLine(pen, p.X - r, p.Y - r, p.X + r, p.Y + r);
-                        g.DrawLine(pen, p.X - r, p.Y + r, p.X + r, p.Y - r);
-                        break;
-                    default:
-                        g.FillRectangle(brush, p.X - r, p.Y - r, 2 * r, 2 * r);
-                        break;
+                    g.DrawLine(pen, p.X - r, p.Y - r, p.X + r, p.Y + r);
+                    g.DrawLine(pen, p.X - r, p.Y + r, p.X + r, p.Y - r);
+                }
+                else
+                {
+                    g.FillRectangle(brush, p.X - r, p.Y - r, 2 * r, 2 * r);
                 }
             }
         }

@@ -441,14 +441,6 @@ namespace Steema.TeeChart
 
         public void Add(Series series)
         {
-            if (series == null || Items.Contains(series))
-            {
-                return;
-            }
-            if (series.Chart != null)
-            {
-                series.Chart.Series.Remove(series);
-            }
             Items.Add(series);
             series.Chart = chart;
             if (series.Color.IsEmpty)
@@ -481,10 +473,6 @@ namespace Steema.TeeChart
 
         public void Add(Tool tool)
         {
-            if (tool == null || Items.Contains(tool))
-            {
-                return;
-            }
             Items.Add(tool);
             tool.Chart = chart;
             chart.Invalidate();
