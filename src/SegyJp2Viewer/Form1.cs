@@ -139,11 +139,20 @@ namespace SegyJp2Viewer
 
         /// <summary>
         /// One file a window: the chart gets the section's outline, and the Horizons and Sections
-        /// windows are made for the file and shown. Open is disabled from then on.
+        /// windows are made for the file and shown. Open is disabled from then on. A file that
+        /// cannot be read is reported and leaves the window as it was.
         /// </summary>
         public void OpenSegyJp2(string path)
         {
-            this.jp2 = new JPEG2000_SEGY(path);
+            try
+            {
+                this.jp2 = new JPEG2000_SEGY(path);
+            }
+            catch (Exception ex)
+            {
+                System.Windows.Forms.MessageBox.Show(ex.Message);
+                return;
+            }
             // The y axis holds minus the trace time, so the outline runs from the minimum trace
             // time at the top to the maximum at the bottom.
             this.points1 = new Points();
