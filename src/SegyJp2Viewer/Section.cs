@@ -193,6 +193,11 @@ namespace SegyJp2Viewer
             0,
             0,
             0});
+            this.numericUpDown1.Minimum = new decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
             this.numericUpDown1.Name = "numericUpDown1";
             this.numericUpDown1.Size = new System.Drawing.Size(83, 20);
             this.numericUpDown1.TabIndex = 5;
@@ -343,10 +348,10 @@ namespace SegyJp2Viewer
 
         private void button_capture_current_Click(object sender, System.EventArgs e)
         {
-            // The bottom-axis limits are rounded because the label below uses them as indexes into
-            // nav_distance_along_track.
-            double minimum = Math.Round(this.digit.tChart1.Axes.Bottom.Minimum);
-            double maximum = Math.Round(this.digit.tChart1.Axes.Bottom.Maximum);
+            // The bottom-axis limits are rounded and kept within the track because the label below
+            // uses them as indexes into nav_distance_along_track.
+            double minimum = Math.Max(Math.Round(this.digit.tChart1.Axes.Bottom.Minimum), 0);
+            double maximum = Math.Min(Math.Round(this.digit.tChart1.Axes.Bottom.Maximum), this.exportui.nav_distance_along_track.Length - 1);
             double num3 = this.digit.tChart1.Axes.Left.Minimum;
             double num4 = this.digit.tChart1.Axes.Left.Maximum;
             int count = this.listBox1.Items.Count;
@@ -405,8 +410,7 @@ namespace SegyJp2Viewer
                     break;
                 }
                 int num2 = index;
-                // A distance of zero never moves i forward, so the loop only ends by running out
-                // of samples, adding one single-sample view per pass.
+                // The distance is at least 1, the box's minimum, so each pass moves i forward.
                 double num7 = num9 + i;
                 if (nav_distance_along_track[index] < num7)
                 {
@@ -463,8 +467,9 @@ namespace SegyJp2Viewer
                     // fires the zoom handler first.
                     this.listBox1.SelectedIndex = 0;
                 }
-                double minimum = this.digit.tChart1.Axes.Bottom.Minimum;
-                double maximum = this.digit.tChart1.Axes.Bottom.Maximum;
+                // Kept within the track, as Capture does, since the label uses them as indexes.
+                double minimum = Math.Max(this.digit.tChart1.Axes.Bottom.Minimum, 0);
+                double maximum = Math.Min(this.digit.tChart1.Axes.Bottom.Maximum, this.exportui.nav_distance_along_track.Length - 1);
                 double num3 = this.digit.tChart1.Axes.Left.Minimum;
                 double num4 = this.digit.tChart1.Axes.Left.Maximum;
                 int selectedIndex = this.listBox1.SelectedIndex;

@@ -667,7 +667,7 @@ namespace SegyJp2Viewer
 
             this.colorDialog1.AnyColor = true;
             this.openFileDialog1.FileName = "openFileDialog1";
-            this.openFileDialog1.Filter = "\"Horizon files (*.hor)|*.hor|All files|*.*\"";
+            this.openFileDialog1.Filter = "Horizon files (*.hor)|*.hor|All files|*.*";
             this.openFileDialog1.Title = "Enter Horizon File ";
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -766,21 +766,20 @@ namespace SegyJp2Viewer
                     if (lasta >= 0)
                         this.horizon_display_lines[selected_horizon].Delete(lasta);
 
-                    // Deleting a break marker also removes the point before it. Then the point two
-                    // back is duplicated and its copy nulled, so the line stays broken.
+                    // Deleting a break marker also removes the point before it. In its place the
+                    // point two back is duplicated and its copy nulled, so the line stays broken;
+                    // with no point two back there is nothing to keep apart.
                     if (isnull &&
                         this.horizon_display_lines[selected_horizon].Count > 0)// insert NULL point
                     {
                         int a = lasta - 1;
-                        this.horizon_display_lines[selected_horizon].Delete(a);
-
-
-                        if (this.horizon_display_lines[selected_horizon].Count > 0)
+                        int b = lasta - 2;
+                        if (b < 0)
+                            this.horizon_display_lines[selected_horizon].Delete(a);
+                        else
                         {
-                            int b = lasta - 2;
-                            this.horizon_display_lines[selected_horizon].Add(this.horizon_display_lines[selected_horizon].XValues
-                                [b],
-this.horizon_display_lines[selected_horizon].YValues[b]);
+                            this.horizon_display_lines[selected_horizon].XValues[a] = this.horizon_display_lines[selected_horizon].XValues[b];
+                            this.horizon_display_lines[selected_horizon].YValues[a] = this.horizon_display_lines[selected_horizon].YValues[b];
                             this.horizon_display_lines[selected_horizon].SetNull(a);
                         }
                     }
@@ -796,7 +795,7 @@ this.horizon_display_lines[selected_horizon].YValues[b]);
                 int lasta = this.nearestPoint1.Point;
                 // Needs a following point to form a midpoint, so the last point, or no nearest
                 // point at all, adds nothing.
-                if (lasta < this.horizon_display_lines[selected_horizon].XValues.Count - 1)
+                if (lasta >= 0 && lasta < this.horizon_display_lines[selected_horizon].XValues.Count - 1)
                 {
                     // Repaint stays off while the values shift, so the half-shifted line is never
                     // drawn.
@@ -1440,11 +1439,10 @@ this.horizon_display_lines[selected_horizon].YValues[b]);
                             for (int f = 0; f < horizon_master.group[0].horizons[a].picks.Length; f++)
                             {
                                 double tracenumber = oadate_to_tracenumber(horizon_master.group[0].horizons[a].picks[f].x, origin, scale_factor, num_traces);
-                                // A value outside the start/end span ends the whole conversion at
-                                // once. Values already converted keep their trace numbers, and
-                                // every later value stays a date.
+                                // A value outside the start/end span is no date of this file, so it
+                                // is left as it is and the conversion goes on with the next.
                                 if (horizon_master.group[0].horizons[a].picks[f].x < start_dbl || horizon_master.group[0].horizons[a].picks[f].x > end_dbl)
-                                    return;
+                                    continue;
                                 horizon_master.group[0].horizons[a].picks[f].x = tracenumber;
                             }
                         }
@@ -1456,7 +1454,7 @@ this.horizon_display_lines[selected_horizon].YValues[b]);
                         {
                             double tracenumber = oadate_to_tracenumber(horizon_master.group[0].pointmarkers[e].xtime, origin, scale_factor, num_traces);
                             if (horizon_master.group[0].pointmarkers[e].xtime < start_dbl || horizon_master.group[0].pointmarkers[e].xtime > end_dbl)
-                                return;
+                                continue;
                             horizon_master.group[0].pointmarkers[e].xtime = tracenumber;
                         }
                     }
@@ -1467,7 +1465,7 @@ this.horizon_display_lines[selected_horizon].YValues[b]);
                         {
                             double tracenumber = oadate_to_tracenumber(horizon_master.group[0].framedescription[b].xtimemin, origin, scale_factor, num_traces);
                             if (horizon_master.group[0].framedescription[b].xtimemin < start_dbl || horizon_master.group[0].framedescription[b].xtimemin > end_dbl)
-                                return;
+                                continue;
                             horizon_master.group[0].framedescription[b].xtimemin = tracenumber;
                             // xtimemax is converted without the range test applied to xtimemin.
                             // The clamp in oadate_to_tracenumber still bounds it.

@@ -86,6 +86,14 @@ namespace SegyJp2Viewer.Tests
         {
             using (Viewer v = new Viewer("subbottom.sgyjp2"))
             {
+                // Before the mouse has been over the chart no point is nearest, and Insert adds
+                // nothing to the selected bottom pick.
+                int bottom = v.Line(0).Count;
+                v.Check("radioButton_insert");
+                v.Mouse("OnMouseClick", 40, -20);
+                Assert.Equal(bottom, v.Line(0).Count);
+
+                v.Check("radioButton_add");
                 AddHorizon(v, "Reflector");
                 v.Click(40, -20);
                 v.Click(80, -40);
@@ -109,6 +117,13 @@ namespace SegyJp2Viewer.Tests
                 Assert.Equal(5, line.Count);
                 Assert.True(line.IsNull(3));
 
+                // Deleting the point before the break takes the break with it; a null copy of the
+                // point two back keeps the line broken before the new segment.
+                v.Check("radioButton_del");
+                v.Click(120, -60);
+                Assert.Equal(new[] { 40.0, 60, 60, 160 }, Enumerable.Range(0, line.Count).Select(i => line.XValues[i]), new Near(1));
+                Assert.True(line.IsNull(2) && !line.IsNull(3));
+
                 v.Check("radioButton_move");
                 v.Mouse("OnMouseDown", 40, -20);
                 v.Mouse("OnMouseMove", 30, -90);
@@ -118,7 +133,7 @@ namespace SegyJp2Viewer.Tests
 
                 v.Digit.SaveHorizons();
                 horizonpick[] picks = Viewer.ReadHorizons(v.Path).group[0].horizons[1].picks;
-                Assert.Equal(new[] { false, false, false, true, false }, picks.Select(p => p.line_break));
+                Assert.Equal(new[] { false, false, true, false }, picks.Select(p => p.line_break));
             }
         }
     }

@@ -106,7 +106,7 @@ namespace SegyJp2Viewer.Tests
                             new horizon
                             {
                                 horizon_name = "Old", color = "-65536",
-                                // A date past the end stops the conversion there.
+                                // A date past the end is left as it is; the rest is converted.
                                 picks = new[] { new horizonpick { x = middle, y = -50 }, new horizonpick { x = end + 1, y = -60 } },
                             },
                         },
@@ -123,7 +123,7 @@ namespace SegyJp2Viewer.Tests
                 Assert.Equal(149.5, v.Group.horizons[0].picks[0].x, 6);
                 Assert.Equal(149.5, v.Line(0).XValues[0], 6);
                 Assert.Equal(end + 1, v.Group.horizons[0].picks[1].x);
-                Assert.Equal(middle, v.Group.pointmarkers[0].xtime);
+                Assert.Equal(149.5, v.Group.pointmarkers[0].xtime, 6);
             }
         }
     }

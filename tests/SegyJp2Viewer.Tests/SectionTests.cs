@@ -28,18 +28,30 @@ namespace SegyJp2Viewer.Tests
         {
             using (Viewer v = new Viewer("subbottom.sgyjp2"))
             {
+                // The opening view runs to the bottom pick's trace number 300, past the last of
+                // the 300 samples; the view is kept within the track.
+                Viewer.Press(v.Section, "button_capture_current_Click");
+                Assert.Equal(299, Views(v)[0].xtimemax);
                 Capture(v, 50, 150);
-                horizongroupFramedescription view = v.Group.framedescription.Single();
+                horizongroupFramedescription view = v.Group.framedescription[1];
                 Assert.Equal(50, view.xtimemin, 0);
                 Assert.Equal(150, view.xtimemax, 0);
                 Assert.Equal(-100, view.ytimemin, new Near(1));
                 double[] along = v.Section.exportui.nav_distance_along_track;
-                Assert.Equal("From  Distance " + along[50] + " to " + along[150] + " : ", List(v).Items[0]);
+                Assert.Equal("From  Distance " + along[50] + " to " + along[150] + " : ", List(v).Items[1]);
 
                 v.Section.ZoomTo(0, 299, -200, 0);
-                List(v).SelectedIndex = 0;
+                List(v).SelectedIndex = 1;
                 Assert.Equal(50, v.Chart.Axes.Bottom.Minimum, new Near(1));
                 Assert.Equal(-20, v.Chart.Axes.Left.Maximum, new Near(1));
+
+                // A drag up and left zooms back out to the opening view; Edit keeps it within
+                // the track too.
+                v.Mouse("OnMouseDown", 140, -40);
+                v.Mouse("OnMouseUp", 60, -25);
+                Viewer.Press(v.Section, "button_edit_section_Click");
+                Assert.Equal(299, Views(v)[1].xtimemax);
+                Assert.Equal(2, List(v).Items.Count);
             }
         }
 
@@ -57,6 +69,11 @@ namespace SegyJp2Viewer.Tests
                 Assert.Same(Views(v), v.Group.framedescription);
                 v.Section.RefreshSectionListBox();
                 Assert.Equal(4, List(v).Items.Count);
+
+                // A distance of 0 would never move the walk forward; the box takes 1 m at least.
+                NumericUpDown distance = Viewer.Get<NumericUpDown>(v.Section, "numericUpDown1");
+                distance.Text = "0";
+                Assert.Equal(1, distance.Value);
             }
         }
 
