@@ -51,9 +51,8 @@ namespace SegyJp2Viewer
                     int count = (int)Math.Round(this.sections[i].xtimemin);
                     int count2 = (int)Math.Round(this.sections[i].xtimemax);
                     SegyJp2Viewer.ExportUI exportui = this.exportui;
-                    // Without navigation, no entries are added at all, so the list box and
-                    // sections no longer match by index and the selection-based handlers would
-                    // point at the wrong view.
+                    // Without navigation there are no distances to show, and the entry holds the
+                    // description alone, so list positions still match array positions.
                     if (exportui.HasNav)
                     {
                         // Bounds that do not map to a track sample get a placeholder entry rather
@@ -68,6 +67,10 @@ namespace SegyJp2Viewer
                             str = "Remove this list entry - old form inpu ";
                         }
                         this.listBox1.Items.Add(str);
+                    }
+                    else
+                    {
+                        this.listBox1.Items.Add(this.sections[i].description);
                     }
                 }
             }

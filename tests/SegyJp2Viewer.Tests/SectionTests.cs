@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Windows.Forms;
 using grable_horiz;
+using JPEG2000;
 using Xunit;
 
 namespace SegyJp2Viewer.Tests
@@ -74,6 +75,28 @@ namespace SegyJp2Viewer.Tests
                 NumericUpDown distance = Viewer.Get<NumericUpDown>(v.Section, "numericUpDown1");
                 distance.Text = "0";
                 Assert.Equal(1, distance.Value);
+            }
+        }
+
+        [Fact]
+        public void A_line_without_navigation_lists_its_saved_views_when_opened_again()
+        {
+            string path = Viewer.CopySample("subbottom.sgyjp2");
+            segy_file_info info = new JPEG2000_SEGY(path).FileInfo;
+            foreach (var trace in info.input_file_contents.segy_contents.binary_trace)
+            {
+                trace.source_x = trace.source_y = 0;
+            }
+            Viewer.AppendBox(path, info, "sxml");
+            using (Viewer v = new Viewer(null, path))
+            {
+                Capture(v, 50, 150);
+                Viewer.Press(v.Section, "button_save_all_Click");
+                v.Reopen();
+                Assert.Single(List(v).Items);
+                // A new capture goes after the saved view, not over it.
+                Capture(v, 100, 200);
+                Assert.Equal(new[] { 50.0, 100 }, Views(v).Select(s => s.xtimemin), new Near(1));
             }
         }
 
