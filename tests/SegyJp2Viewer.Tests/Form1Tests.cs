@@ -38,11 +38,7 @@ namespace SegyJp2Viewer.Tests
             Assert.Equal(10, nav.nav_distance_along_track[1], new Near(0.01));
             Assert.Equal(2990, nav.nav_distance_along_track[299], new Near(1));
 
-            foreach (var trace in jp2.FileInfo.input_file_contents.segy_contents.binary_trace)
-            {
-                trace.source_x = trace.source_y = 0;
-            }
-            Viewer.AppendBox(path, jp2.FileInfo, "sxml");
+            Viewer.DropNavigation(path);
             nav = new ExportUI(new JPEG2000_SEGY(path));
             Assert.False(nav.HasNav);
             Assert.Equal(0, nav.nav_distance_along_track[299]);

@@ -112,6 +112,17 @@ namespace SegyJp2Viewer.Tests
             manage.close();
         }
 
+        /// <summary>Appends an sxml box whose trace positions are all 0, 0: a line without navigation.</summary>
+        public static void DropNavigation(string path)
+        {
+            segy_file_info info = new JPEG2000_SEGY(path).FileInfo;
+            foreach (var trace in info.input_file_contents.segy_contents.binary_trace)
+            {
+                trace.source_x = trace.source_y = 0;
+            }
+            AppendBox(path, info, "sxml");
+        }
+
         public void Dispose()
         {
             this.Form.Dispose();

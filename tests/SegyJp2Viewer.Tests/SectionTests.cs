@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
 using grable_horiz;
-using JPEG2000;
 using Xunit;
 
 namespace SegyJp2Viewer.Tests
@@ -82,12 +81,7 @@ namespace SegyJp2Viewer.Tests
         public void A_line_without_navigation_lists_its_saved_views_when_opened_again()
         {
             string path = Viewer.CopySample("subbottom.sgyjp2");
-            segy_file_info info = new JPEG2000_SEGY(path).FileInfo;
-            foreach (var trace in info.input_file_contents.segy_contents.binary_trace)
-            {
-                trace.source_x = trace.source_y = 0;
-            }
-            Viewer.AppendBox(path, info, "sxml");
+            Viewer.DropNavigation(path);
             using (Viewer v = new Viewer(null, path))
             {
                 Capture(v, 50, 150);
