@@ -218,7 +218,7 @@ internal partial class Module1
 		*(int*)dims = 0;
 		*(int*)((nint)dims + 4) = 0;
 		*(int*)((nint)dims + 8) = 0;
-		*(int*)((nint)dims + 8 + 4) = 0;
+		*(int*)((nint)dims + 12) = 0;
 		return dims;
 	}
 

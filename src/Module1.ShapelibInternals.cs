@@ -1,8 +1,8 @@
 internal partial class Module1
 {
 	/// <summary>
-	/// The working buffer vj returns its values in. It is grown with SfReallocDbf and stays valid
-	/// until the next call.
+	/// The working buffer DBFReadAttribute returns its values in. It is grown with SfReallocDbf and
+	/// stays valid until the next call.
 	/// </summary>
 	internal static unsafe sbyte* pszStringField;
 
@@ -36,7 +36,7 @@ internal partial class Module1
 	/// field, anything else a pointer to the field's text without surrounding blanks. Both point
 	/// into the working buffer. Null for a record or field out of range or a failed read.
 	/// </summary>
-	internal unsafe static void* vj(DBFInfo* psDBF, int iRecord, int iField, int chReqType)
+	internal unsafe static void* DBFReadAttribute(DBFInfo* psDBF, int iRecord, int iField, int chReqType)
 	{
 		if (iRecord < 0 || iRecord >= *(int*)((nint)psDBF + 4) || iField < 0 || iField >= *(int*)((nint)psDBF + 16) || DBFLoadRecord(psDBF, iRecord) == 0)
 		{
@@ -87,7 +87,7 @@ internal partial class Module1
 	/// the field. iRecord equal to the record count appends a blank record. Returns 1, or 0 when
 	/// the record or field is out of range, the record cannot be read or the text was cut.
 	/// </summary>
-	internal unsafe static int vk(DBFInfo* psDBF, int iRecord, int iField, void* value)
+	internal unsafe static int DBFWriteAttribute(DBFInfo* psDBF, int iRecord, int iField, void* value)
 	{
 		int recordCount = *(int*)((nint)psDBF + 4);
 		if (iRecord < 0 || iRecord > recordCount || iField < 0 || iField >= *(int*)((nint)psDBF + 16))
@@ -134,7 +134,7 @@ internal partial class Module1
 	/// Writes the 100-byte headers of the .shp and .shx files and the .shx index. Lengths and
 	/// offsets are big-endian counts of 16-bit words, the rest is little-endian.
 	/// </summary>
-	internal unsafe static void zq(SHPInfo* psSHP)
+	internal unsafe static void SHPWriteHeader(SHPInfo* psSHP)
 	{
 		byte* header = stackalloc byte[100];
 		int recordCount = *(int*)((nint)psSHP + 16);
@@ -169,13 +169,13 @@ internal partial class Module1
 	/// <summary>
 	/// Frees a tree node with its sub-nodes, its shape-id list and the shape objects it holds.
 	/// </summary>
-	internal unsafe static void zu(shape_tree_node* psTreeNode)
+	internal unsafe static void SHPDestroyTreeNode(shape_tree_node* psTreeNode)
 	{
 		for (int i = 0; i < *(int*)((nint)psTreeNode + 76); i++)
 		{
 			if (((int*)((nint)psTreeNode + 80))[i] != 0)
 			{
-				zu((shape_tree_node*)((int*)((nint)psTreeNode + 80))[i]);
+				SHPDestroyTreeNode((shape_tree_node*)((int*)((nint)psTreeNode + 80))[i]);
 			}
 		}
 
@@ -229,7 +229,7 @@ internal partial class Module1
 	/// Adds the object's shape id to the deepest node that holds it, at most nMaxDepth levels down,
 	/// making the four quarter sub-nodes of a leaf when one of them holds it. Returns 1.
 	/// </summary>
-	internal unsafe static int zw(shape_tree_node* psTreeNode, SHPObject* psObject, int nMaxDepth, int nDimension)
+	internal unsafe static int SHPTreeNodeAddShapeId(shape_tree_node* psTreeNode, SHPObject* psObject, int nMaxDepth, int nDimension)
 	{
 		int* subNodes = (int*)((nint)psTreeNode + 80);
 		if (nMaxDepth > 1 && *(int*)((nint)psTreeNode + 76) > 0)
@@ -238,7 +238,7 @@ internal partial class Module1
 			{
 				if (SHPCheckObjectContained(psObject, nDimension, (double*)subNodes[i], (double*)subNodes[i] + 4) != 0)
 				{
-					return zw((shape_tree_node*)subNodes[i], psObject, nMaxDepth - 1, nDimension);
+					return SHPTreeNodeAddShapeId((shape_tree_node*)subNodes[i], psObject, nMaxDepth - 1, nDimension);
 				}
 			}
 		}
@@ -260,7 +260,7 @@ internal partial class Module1
 					}
 
 					*(int*)((nint)psTreeNode + 76) = 4;
-					return zw(psTreeNode, psObject, nMaxDepth, nDimension);
+					return SHPTreeNodeAddShapeId(psTreeNode, psObject, nMaxDepth, nDimension);
 				}
 			}
 		}

@@ -136,7 +136,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int DBFReadIntegerAttribute(DBFInfo* psDBF, int iRecord, int iField)
 	{
-		double* ptr = (double*)vj(psDBF, iRecord, iField, 78);
+		double* ptr = (double*)DBFReadAttribute(psDBF, iRecord, iField, 78);
 		if (ptr == null)
 		{
 			return 0;
@@ -150,7 +150,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int DBFReadDateAttribute(DBFInfo* psDBF, int iRecord, int iField)
 	{
-		double* ptr = (double*)vj(psDBF, iRecord, iField, 68);
+		double* ptr = (double*)DBFReadAttribute(psDBF, iRecord, iField, 68);
 		if (ptr == null)
 		{
 			return 0;
@@ -164,7 +164,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static double DBFReadDoubleAttribute(DBFInfo* psDBF, int iRecord, int iField)
 	{
-		double* ptr = (double*)vj(psDBF, iRecord, iField, 78);
+		double* ptr = (double*)DBFReadAttribute(psDBF, iRecord, iField, 78);
 		if (ptr == null)
 		{
 			return 0.0;
@@ -178,12 +178,12 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static sbyte* DBFReadStringAttribute(DBFInfo* psDBF, int iRecord, int iField)
 	{
-		return (sbyte*)vj(psDBF, iRecord, iField, 67);
+		return (sbyte*)DBFReadAttribute(psDBF, iRecord, iField, 67);
 	}
 
 	internal unsafe static sbyte* DBFReadLogicalAttribute(DBFInfo* psDBF, int iRecord, int iField)
 	{
-		return (sbyte*)vj(psDBF, iRecord, iField, 76);
+		return (sbyte*)DBFReadAttribute(psDBF, iRecord, iField, 76);
 	}
 
 	internal unsafe static int DBFGetFieldCount(DBFInfo* psDBF)
@@ -198,7 +198,7 @@ internal partial class Module1
 
 	internal unsafe static int DBFWriteStringAttribute(DBFInfo* psDBF, int iRecord, int iField, sbyte* pszValue)
 	{
-		return vk(psDBF, iRecord, iField, (void*)pszValue);
+		return DBFWriteAttribute(psDBF, iRecord, iField, pszValue);
 	}
 
 	/// <summary>
@@ -206,7 +206,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int DBFWriteNULLAttribute(DBFInfo* psDBF, int iRecord, int iField)
 	{
-		return vk(psDBF, iRecord, iField, null);
+		return DBFWriteAttribute(psDBF, iRecord, iField, null);
 	}
 
 	/// <summary>
@@ -222,7 +222,7 @@ internal partial class Module1
 		}
 
 		int length = (int)(end - @string);
-		for (short i = 0; i < length; i = (short)(i + 1))
+		for (short i = 0; i < length; i++)
 		{
 			sbyte* ch = @string + i;
 			if (isalpha(*ch) != 0 && islower(*ch) != 0)
@@ -335,7 +335,7 @@ internal partial class Module1
 		// the closes or the final free would hand it released state.
 		if (*(int*)((nint)psSHP + 96) != 0)
 		{
-			zq(psSHP);
+			SHPWriteHeader(psSHP);
 		}
 
 		free((void*)(*(int*)((nint)psSHP + 24)));
@@ -347,7 +347,7 @@ internal partial class Module1
 			free((void*)(*(int*)((nint)psSHP + 100)));
 		}
 
-		free((void*)psSHP);
+		free(psSHP);
 	}
 
 	[DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true)]
@@ -524,43 +524,43 @@ internal partial class Module1
 			return;
 		}
 
-		void* ptr = (uint*)(nint)(*(int*)((nint)psShape + 24));
-		if (ptr != null)
+		void* valuesX = (void*)(*(int*)((nint)psShape + 24));
+		if (valuesX != null)
 		{
-			free(ptr);
+			free(valuesX);
 		}
 
-		void* ptr2 = (uint*)(nint)(*(int*)((nint)psShape + 28));
-		if (ptr2 != null)
+		void* valuesY = (void*)(*(int*)((nint)psShape + 28));
+		if (valuesY != null)
 		{
-			free(ptr2);
+			free(valuesY);
 		}
 
-		void* ptr3 = (uint*)(nint)(*(int*)((nint)psShape + 32));
-		if (ptr3 != null)
+		void* valuesZ = (void*)(*(int*)((nint)psShape + 32));
+		if (valuesZ != null)
 		{
-			free(ptr3);
+			free(valuesZ);
 		}
 
-		void* ptr4 = (uint*)(nint)(*(int*)((nint)psShape + 36));
-		if (ptr4 != null)
+		void* valuesM = (void*)(*(int*)((nint)psShape + 36));
+		if (valuesM != null)
 		{
-			free(ptr4);
+			free(valuesM);
 		}
 
-		void* ptr5 = (uint*)(nint)(*(int*)((nint)psShape + 12));
-		if (ptr5 != null)
+		void* partStarts = (void*)(*(int*)((nint)psShape + 12));
+		if (partStarts != null)
 		{
-			free(ptr5);
+			free(partStarts);
 		}
 
-		void* ptr6 = (uint*)(nint)(*(int*)((nint)psShape + 16));
-		if (ptr6 != null)
+		void* partTypes = (void*)(*(int*)((nint)psShape + 16));
+		if (partTypes != null)
 		{
-			free(ptr6);
+			free(partTypes);
 		}
 
-		free((void*)psShape);
+		free(psShape);
 	}
 
 	internal unsafe static void* SfReallocTree(void* pMem, int nNewSize)
@@ -578,8 +578,8 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void SHPDestroyTree(SHPTree* psTree)
 	{
-		zu((shape_tree_node*)(*(int*)((nint)psTree + 12)));
-		free((void*)psTree);
+		SHPDestroyTreeNode((shape_tree_node*)(*(int*)((nint)psTree + 12)));
+		free(psTree);
 	}
 
 	/// <summary>
@@ -640,7 +640,7 @@ internal partial class Module1
 
 	internal unsafe static int SHPTreeAddShapeId(SHPTree* psTree, SHPObject* psObject)
 	{
-		return zw((shape_tree_node*)(*(int*)((nint)psTree + 12)), psObject, *(int*)((nint)psTree + 4), *(int*)((nint)psTree + 8));
+		return SHPTreeNodeAddShapeId((shape_tree_node*)(*(int*)((nint)psTree + 12)), psObject, *(int*)((nint)psTree + 4), *(int*)((nint)psTree + 8));
 	}
 
 	/// <summary>
@@ -664,7 +664,7 @@ internal partial class Module1
 		{
 			if (SHPTreeNodeTrim((shape_tree_node*)subNodes[i]) != 0)
 			{
-				zu((shape_tree_node*)subNodes[i]);
+				SHPDestroyTreeNode((shape_tree_node*)subNodes[i]);
 				// The last child fills the freed slot, and i steps back so that slot is visited
 				// again. Child order is not kept.
 				subNodes[i] = subNodes[*subNodeCount - 1];
@@ -699,21 +699,21 @@ internal partial class Module1
 	/// </summary>
 	internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException)
 	{
-		throw new d.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+		throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
 	}
 
 	internal static void ThrowModuleLoadException(string errorMessage)
 	{
-		throw new d.ModuleLoadException(errorMessage);
+		throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
 	}
 
 	internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
 	{
-		throw new d.ModuleLoadException(errorMessage, innerException);
+		throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
 	}
 
 	internal static void RegisterModuleUninitializer(EventHandler handler)
 	{
-		d.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+		CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
 	}
 }

@@ -45,7 +45,7 @@ internal class ay { internal struct __clr_placement_new_t { } }
 /// <summary>
 /// The C++/CLI module's load and unload details.
 /// </summary>
-internal class d
+internal class CrtImplementationDetails
 {
 	internal class ModuleLoadException : Exception
 	{
