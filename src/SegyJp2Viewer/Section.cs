@@ -48,9 +48,8 @@ namespace SegyJp2Viewer
                 for (int i = 0; i < this.sections.Length; i++)
                 {
                     string str;
-                    int count = (int)Math.Round(this.sections[i].xtimemin);
-                    int count2 = (int)Math.Round(this.sections[i].xtimemax);
-                    SegyJp2Viewer.ExportUI exportui = this.exportui;
+                    int first = (int)Math.Round(this.sections[i].xtimemin);
+                    int last = (int)Math.Round(this.sections[i].xtimemax);
                     // Without navigation there are no distances to show, and the entry holds the
                     // description alone, so list positions still match array positions.
                     if (exportui.HasNav)
@@ -58,9 +57,9 @@ namespace SegyJp2Viewer
                         // Bounds that do not map to a track sample get a placeholder entry rather
                         // than being dropped, which keeps list positions matched with array
                         // positions.
-                        if ((count >= 0) && (count < exportui.nav_distance_along_track.Length) && (count2 >= 0) && (count2 < exportui.nav_distance_along_track.Length))
+                        if ((first >= 0) && (first < exportui.nav_distance_along_track.Length) && (last >= 0) && (last < exportui.nav_distance_along_track.Length))
                         {
-                            str = "From  Distance " + exportui.nav_distance_along_track[count].ToString() + " to " + exportui.nav_distance_along_track[count2].ToString() + " : " + this.sections[i].description;
+                            str = "From  Distance " + exportui.nav_distance_along_track[first].ToString() + " to " + exportui.nav_distance_along_track[last].ToString() + " : " + this.sections[i].description;
                         }
                         else
                         {
@@ -339,8 +338,7 @@ namespace SegyJp2Viewer
         private void SetSectionByNumber(double xmin, double xmax, double ymin, double ymax, int number)
         {
             this.sections[number] = new horizongroupFramedescription();
-            DateTime now = DateTime.Now;
-            this.sections[number].datecreated = now;
+            this.sections[number].datecreated = DateTime.Now;
             this.sections[number].xtimemin = xmin;
             this.sections[number].xtimemax = xmax;
             this.sections[number].ytimemin = ymin;
@@ -355,47 +353,44 @@ namespace SegyJp2Viewer
             // uses them as indexes into nav_distance_along_track.
             double minimum = Math.Max(Math.Round(this.digit.tChart1.Axes.Bottom.Minimum), 0);
             double maximum = Math.Min(Math.Round(this.digit.tChart1.Axes.Bottom.Maximum), this.exportui.nav_distance_along_track.Length - 1);
-            double num3 = this.digit.tChart1.Axes.Left.Minimum;
-            double num4 = this.digit.tChart1.Axes.Left.Maximum;
+            double ymin = this.digit.tChart1.Axes.Left.Minimum;
+            double ymax = this.digit.tChart1.Axes.Left.Maximum;
             int count = this.listBox1.Items.Count;
 
             // The array is grown before SetSectionByNumber writes to slot count. This relies on
             // the list box and the array holding the same number of entries.
             Array.Resize<horizongroupFramedescription>(ref this.sections, this.sections.Length + 1);
 
-            this.SetSectionByNumber(minimum, maximum, num3, num4, count);
+            this.SetSectionByNumber(minimum, maximum, ymin, ymax, count);
             // Array.Resize replaces the array, so the new array is handed back to the shared
             // horizon group. Without this, the digitizer would keep the old array.
             this.digit.horizon_master.group[0].framedescription = this.sections;
-            int index = (int)Math.Round(this.sections[count].xtimemin);
-            int num6 = (int)Math.Round(this.sections[count].xtimemax);
-            SegyJp2Viewer.ExportUI exportui = this.exportui;
-            string str = "From  Distance " + exportui.nav_distance_along_track[index].ToString() + " to " + exportui.nav_distance_along_track[num6].ToString() + " : " + this.sections[count].description;
+            int first = (int)Math.Round(this.sections[count].xtimemin);
+            int last = (int)Math.Round(this.sections[count].xtimemax);
+            string str = "From  Distance " + exportui.nav_distance_along_track[first].ToString() + " to " + exportui.nav_distance_along_track[last].ToString() + " : " + this.sections[count].description;
             this.listBox1.Items.Add(str);
         }
 
         private void button_generate_auto_Click(object sender, System.EventArgs e)
         {
-            int num9 = Convert.ToInt32(this.numericUpDown1.Value);
+            int distance = Convert.ToInt32(this.numericUpDown1.Value);
             double[] nav_distance_along_track = this.exportui.nav_distance_along_track;
-            double num = nav_distance_along_track[nav_distance_along_track.Length - 1];
+            double track_end = nav_distance_along_track[nav_distance_along_track.Length - 1];
             int index = 0;
-            int num3 = this.sections.Length;
+            int slot = this.sections.Length;
             double i = 0.0;
             // The track is walked in steps of the chosen distance from zero up to the last
             // along-track value; each pass finds the first sample at or beyond the step start and
             // then the first sample at or beyond start plus distance. With a distance of 500 and a
             // track ending at 1200, the views start near 0, 500 and 1000.
-            while (i <= num)
+            while (i <= track_end)
             {
-                nav_distance_along_track = this.exportui.nav_distance_along_track;
                 if (nav_distance_along_track[index] < i)
                 {
-                    int num10 = nav_distance_along_track.Length;
                     while (true)
                     {
                         index++;
-                        if (index == num10)
+                        if (index == nav_distance_along_track.Length)
                         {
                             break;
                         }
@@ -412,10 +407,10 @@ namespace SegyJp2Viewer
                 {
                     break;
                 }
-                int num2 = index;
+                int start = index;
                 // The distance is at least 1, the box's minimum, so each pass moves i forward.
-                double num7 = num9 + i;
-                if (nav_distance_along_track[index] < num7)
+                double step_end = distance + i;
+                if (nav_distance_along_track[index] < step_end)
                 {
                     while (true)
                     {
@@ -424,7 +419,7 @@ namespace SegyJp2Viewer
                         {
                             break;
                         }
-                        if (nav_distance_along_track[index] >= num7)
+                        if (nav_distance_along_track[index] >= step_end)
                         {
                             break;
                         }
@@ -437,25 +432,22 @@ namespace SegyJp2Viewer
                     index = length - 1;
                 }
                 Array.Resize<horizongroupFramedescription>(ref this.sections, this.sections.Length + 1);
-                // Index num3 starts at the array's old length, so new views go after the
+                // The slot starts at the array's old length, so new views go after the
                 // existing ones, as Capture adds them.
-                this.sections[num3] = new horizongroupFramedescription();
-                DateTime now = DateTime.Now;
-                this.sections[num3].datecreated = now;
+                this.sections[slot] = new horizongroupFramedescription();
+                this.sections[slot].datecreated = DateTime.Now;
                 // For auto views, xtimemin and xtimemax hold sample indexes into
                 // nav_distance_along_track, not distances. The list label rounds the distances
                 // found at those indexes.
-                this.sections[num3].xtimemin = num2;
-                this.sections[num3].xtimemax = index;
-                this.sections[num3].ytimemin = this.digit.tChart1.Axes.Left.Minimum;
-                this.sections[num3].ytimemax = this.digit.tChart1.Axes.Left.Maximum;
-                this.sections[num3].description = "";
-                double num14 = Math.Round(this.exportui.nav_distance_along_track[index]);
-                double num5 = Math.Round(this.exportui.nav_distance_along_track[num2]);
-                string item = num5.ToString() + " to " + num14.ToString() + ":" + this.sections[num3].description;
+                this.sections[slot].xtimemin = start;
+                this.sections[slot].xtimemax = index;
+                this.sections[slot].ytimemin = this.digit.tChart1.Axes.Left.Minimum;
+                this.sections[slot].ytimemax = this.digit.tChart1.Axes.Left.Maximum;
+                this.sections[slot].description = "";
+                string item = Math.Round(nav_distance_along_track[start]).ToString() + " to " + Math.Round(nav_distance_along_track[index]).ToString() + ":" + this.sections[slot].description;
                 this.listBox1.Items.Add(item);
-                num3++;
-                i = num7;
+                slot++;
+                i = step_end;
             }
             this.digit.horizon_master.group[0].framedescription = this.sections;
         }
@@ -473,16 +465,15 @@ namespace SegyJp2Viewer
                 // Kept within the track, as Capture does, since the label uses them as indexes.
                 double minimum = Math.Max(this.digit.tChart1.Axes.Bottom.Minimum, 0);
                 double maximum = Math.Min(this.digit.tChart1.Axes.Bottom.Maximum, this.exportui.nav_distance_along_track.Length - 1);
-                double num3 = this.digit.tChart1.Axes.Left.Minimum;
-                double num4 = this.digit.tChart1.Axes.Left.Maximum;
+                double ymin = this.digit.tChart1.Axes.Left.Minimum;
+                double ymax = this.digit.tChart1.Axes.Left.Maximum;
                 int selectedIndex = this.listBox1.SelectedIndex;
                 // This replaces the selected view with a new one built from the current chart
                 // limits and text box. Its creation date becomes now.
-                this.SetSectionByNumber(minimum, maximum, num3, num4, selectedIndex);
-                int index = (int)Math.Round(this.sections[selectedIndex].xtimemin);
-                int num6 = (int)Math.Round(this.sections[selectedIndex].xtimemax);
-                SegyJp2Viewer.ExportUI exportui = this.exportui;
-                string str = "From  Distance " + exportui.nav_distance_along_track[index].ToString() + " to " + exportui.nav_distance_along_track[num6].ToString() + " : " + this.sections[selectedIndex].description;
+                this.SetSectionByNumber(minimum, maximum, ymin, ymax, selectedIndex);
+                int first = (int)Math.Round(this.sections[selectedIndex].xtimemin);
+                int last = (int)Math.Round(this.sections[selectedIndex].xtimemax);
+                string str = "From  Distance " + exportui.nav_distance_along_track[first].ToString() + " to " + exportui.nav_distance_along_track[last].ToString() + " : " + this.sections[selectedIndex].description;
                 this.listBox1.Items[selectedIndex] = str;
             }
         }
@@ -530,14 +521,13 @@ namespace SegyJp2Viewer
         {
 			// SelectedIndex is -1 when the selection is cleared; ZoomToSelectionN ignores negative
 			// values.
-			int index = this.listBox1.SelectedIndex;
-			this.ZoomToSelectionN(index);
+			this.ZoomToSelectionN(this.listBox1.SelectedIndex);
         }
 
         public void ZoomTo(double x0, double x1, double y0, double y1)
         {
-            int num2;
-            int num3;
+            int bottom;
+            int right;
             Rectangle rectangle = new Rectangle();
             // The requested box is clamped to the data extent of points1 before it is turned into
             // pixels, so the zoom cannot reach past the plotted data.
@@ -558,14 +548,14 @@ namespace SegyJp2Viewer
                 y1 = this.points1.YValues.Maximum;
             }
             rectangle.X = this.digit.tChart1.Axes.Bottom.CalcPosValue(x0);
-            num3 = this.digit.tChart1.Axes.Bottom.CalcPosValue(x1);
-            rectangle.Width = Math.Abs((int)(num3 - rectangle.X));
+            right = this.digit.tChart1.Axes.Bottom.CalcPosValue(x1);
+            rectangle.Width = Math.Abs(right - rectangle.X);
             // The rectangle top comes from y1, the largest value, because pixel y grows downward
             // on the left axis. Abs keeps the width and height positive whichever way the axes
             // run.
             rectangle.Y = this.digit.tChart1.Axes.Left.CalcPosValue(y1);
-            num2 = this.digit.tChart1.Axes.Left.CalcPosValue(y0);
-            rectangle.Height = Math.Abs((int)(rectangle.Y - num2));
+            bottom = this.digit.tChart1.Axes.Left.CalcPosValue(y0);
+            rectangle.Height = Math.Abs(rectangle.Y - bottom);
             this.digit.tChart1.Zoom.ZoomRect(rectangle);
         }
 
@@ -575,8 +565,7 @@ namespace SegyJp2Viewer
             // stepping back starts from the first view.
             if ((this.listBox1.Items.Count > 0) && (this.listBox1.SelectedIndex != 0))
             {
-                int index = Math.Max(this.listBox1.SelectedIndex - 1, 0);
-                this.listBox1.SelectedIndex = index;
+                this.listBox1.SelectedIndex = Math.Max(this.listBox1.SelectedIndex - 1, 0);
                 if (this.listBox1.SelectedIndex < 0)
                 {
                     this.listBox1.SelectedIndex = 0;
@@ -589,16 +578,15 @@ namespace SegyJp2Viewer
         {
             if (this.listBox1.Items.Count > 0)
             {
-                int num = this.listBox1.Items.Count - 1;
-                if (this.listBox1.SelectedIndex != num)
+                int last = this.listBox1.Items.Count - 1;
+                if (this.listBox1.SelectedIndex != last)
                 {
                     // When nothing is selected, -1 + 1 selects the first view. Setting
                     // SelectedIndex already triggers a zoom through the change handler, so the
                     // explicit call repeats it.
-                    int selectedIndex = this.listBox1.SelectedIndex + 1;
-                    this.listBox1.SelectedIndex = selectedIndex;
-                    num = this.listBox1.Items.Count - 1;
-                    if (this.listBox1.SelectedIndex > num)
+                    this.listBox1.SelectedIndex = this.listBox1.SelectedIndex + 1;
+                    last = this.listBox1.Items.Count - 1;
+                    if (this.listBox1.SelectedIndex > last)
                     {
                         this.listBox1.SelectedIndex = this.listBox1.Items.Count - 1;
                     }
