@@ -124,9 +124,7 @@ namespace SegyJp2Viewer
             // which is why it stops one short of the end.
             for (y = 1; y < linearray.Length - 1; y++)
             {
-                double abc;
-                abc = Math.Abs(linearray[y] - last);
-                if (abc > 0.01)
+                if (Math.Abs(linearray[y] - last) > 0.01)
                 {
                     AddPoints((double)y, linearray[y], this.tChart1, this.horizon_display_lines[0]);
                     last = linearray[y];
@@ -154,27 +152,27 @@ namespace SegyJp2Viewer
 
             int y;
 
-            float f_scale_factor_to_metres;
+            float f_wdepthatrx;
 
             for (y = 0; y < number; y++)
             {
                 if (jp2.FileInfo.input_file_contents.segy_contents.binary_trace[y].water_depth_at_rxSpecified)
                 {
-                    f_scale_factor_to_metres = (float)(jp2.FileInfo.input_file_contents.segy_contents.binary_trace[y].water_depth_at_rx / 1000d);
+                    f_wdepthatrx = (float)(jp2.FileInfo.input_file_contents.segy_contents.binary_trace[y].water_depth_at_rx / 1000d);
                 }
                 else
                 {
-                    f_scale_factor_to_metres = (float)(jp2.FileInfo.input_file_contents.segy_contents.binary_trace[0].water_depth_at_rx / 1000d);
+                    f_wdepthatrx = (float)(jp2.FileInfo.input_file_contents.segy_contents.binary_trace[0].water_depth_at_rx / 1000d);
                 }
 
-                if (f_scale_factor_to_metres < this.jp2.FileInfo.bounding_box.minimum_trace_time ||
-              f_scale_factor_to_metres > this.jp2.FileInfo.bounding_box.maximum_trace_time)
+                if (f_wdepthatrx < this.jp2.FileInfo.bounding_box.minimum_trace_time ||
+              f_wdepthatrx > this.jp2.FileInfo.bounding_box.maximum_trace_time)
                 {
-                    f_scale_factor_to_metres = this.jp2.FileInfo.bounding_box.minimum_trace_time;
+                    f_wdepthatrx = this.jp2.FileInfo.bounding_box.minimum_trace_time;
                 }
 
                 // Stored negated, so the pick plots downward on the chart.
-                linearray[y] = 0-f_scale_factor_to_metres;
+                linearray[y] = 0-f_wdepthatrx;
             }
 
             double last;
@@ -186,9 +184,7 @@ namespace SegyJp2Viewer
             AddPoints(1.0, linearray[0], this.tChart1, this.horizon_display_lines[this.horizon_display_lines.Length - 1]);
             for (y = 1; y < linearray.Length - 1; y++)
             {
-                double abc;
-                abc = Math.Abs(linearray[y] - last);
-                if (abc > 0.01)
+                if (Math.Abs(linearray[y] - last) > 0.01)
                 {
                     // The same thinning rule as the sidescan pick: a new point only when the value
                     // moves by more than 0.01.
@@ -811,13 +807,13 @@ namespace SegyJp2Viewer
                     // Shifts every point from nextpoint onward up one slot, writing the midpoint
                     // into nextpoint. The displaced final point is then appended. Example: x
                     // values 0, 10, 20 with lasta = 0 become 0, 5, 10, 20.
-                    for (int qq = nextpoint; qq < this.horizon_display_lines[selected_horizon].XValues.Count; qq++)
+                    for (int i = nextpoint; i < this.horizon_display_lines[selected_horizon].XValues.Count; i++)
                     {
 
-                        xx = this.horizon_display_lines[selected_horizon].XValues[qq];
-                        yy = this.horizon_display_lines[selected_horizon].YValues[qq];
-                        this.horizon_display_lines[selected_horizon].XValues[qq] = ddx;
-                        this.horizon_display_lines[selected_horizon].YValues[qq] = ddy;
+                        xx = this.horizon_display_lines[selected_horizon].XValues[i];
+                        yy = this.horizon_display_lines[selected_horizon].YValues[i];
+                        this.horizon_display_lines[selected_horizon].XValues[i] = ddx;
+                        this.horizon_display_lines[selected_horizon].YValues[i] = ddy;
                         ddx = xx;
                         ddy = yy;
                     }
@@ -895,10 +891,8 @@ namespace SegyJp2Viewer
             this.horizon_display_lines[k].Title = horizon_name;
 
 
-            var color = ((System.Windows.Forms.Button)button_colour).BackColor;
-            this.horizon_display_lines[k].Color = color;
-            var color2= this.horizon_display_lines[k].Color;
-            this.horizon_display_lines[k].Pointer.Brush.Color = color2;
+            this.horizon_display_lines[k].Color = button_colour.BackColor;
+            this.horizon_display_lines[k].Pointer.Brush.Color = this.horizon_display_lines[k].Color;
             this.horizon_display_lines[k].Pointer.Style = PointerStyles.DiagCross;
             this.horizon_display_lines[k].Pointer.Visible = false;
 
@@ -909,25 +903,21 @@ namespace SegyJp2Viewer
 
             //Add current colour;
 
-            horizon_master.group[0].horizons[k].color = System.Convert.ToString(((System.Windows.Forms.Button)button_colour).BackColor.ToArgb());
+            horizon_master.group[0].horizons[k].color = System.Convert.ToString(button_colour.BackColor.ToArgb());
             horizon_master.group[0].horizons[k].horizon_name = horizon_name;
             horizon_master.group[0].horizons[k].description = horizon_description;
 
             horizon_temp.mapper = mapper; 
 
-            System.DateTime l = System.DateTime.UtcNow;
-            horizon_temp.datecreated = l;
-            System.DateTime rob = System.DateTime.UtcNow;
-            horizon_temp.datemodified = rob;
+            horizon_temp.datecreated = System.DateTime.UtcNow;
+            horizon_temp.datemodified = System.DateTime.UtcNow;
 
-            horizon_temp.color = System.Convert.ToString(((System.Windows.Forms.Button)button_colour).BackColor.ToArgb());
+            horizon_temp.color = System.Convert.ToString(button_colour.BackColor.ToArgb());
 
                 this.label_created.Text = "Created  on " + horizon_temp.datecreated.ToString();
                  this.label_modified.Text = "Modified on " + horizon_temp.datemodified.ToString();
 
-                Color t = ((System.Windows.Forms.Button)button_colour).BackColor;
-
-                this.current_color = t;
+                this.current_color = button_colour.BackColor;
 
                 this.listBox_horizons.Items.Add(horizon_master.group[0].horizons[k].horizon_name);
                 this.listBox_horizons.SelectedIndex = k;
@@ -968,10 +958,8 @@ namespace SegyJp2Viewer
             this.horizon_display_lines[k].Title = this.textBox_horizon_name.Text;
 
 
-            var color = ((System.Windows.Forms.Button)button_colour).BackColor;
-            this.horizon_display_lines[k].Color = color;
-            var color2= this.horizon_display_lines[k].Color;
-            this.horizon_display_lines[k].Pointer.Brush.Color = color2;
+            this.horizon_display_lines[k].Color = button_colour.BackColor;
+            this.horizon_display_lines[k].Pointer.Brush.Color = this.horizon_display_lines[k].Color;
             this.horizon_display_lines[k].Pointer.Style = PointerStyles.DiagCross;
             this.horizon_display_lines[k].Pointer.Visible = false;
 
@@ -981,7 +969,7 @@ namespace SegyJp2Viewer
 
             //Add current colour;
 
-            horizon_master.group[0].horizons[k].color = System.Convert.ToString(((System.Windows.Forms.Button)button_colour).BackColor.ToArgb());
+            horizon_master.group[0].horizons[k].color = System.Convert.ToString(button_colour.BackColor.ToArgb());
             if (this.textBox_horizon_name.Text != "")
             {
                 horizon_master.group[0].horizons[k].horizon_name = this.textBox_horizon_name.Text;
@@ -998,19 +986,15 @@ namespace SegyJp2Viewer
             horizon_temp.mapper = this.textBox_mapper.Text;
            
 
-            System.DateTime l = System.DateTime.UtcNow;
-            horizon_temp.datecreated = l;
-            System.DateTime rob = System.DateTime.UtcNow;
-            horizon_temp.datemodified = rob;
+            horizon_temp.datecreated = System.DateTime.UtcNow;
+            horizon_temp.datemodified = System.DateTime.UtcNow;
 
-            horizon_temp.color = System.Convert.ToString(((System.Windows.Forms.Button)button_colour).BackColor.ToArgb());
+            horizon_temp.color = System.Convert.ToString(button_colour.BackColor.ToArgb());
 
                 this.label_created.Text = "Created  on " + horizon_temp.datecreated.ToString();
                  this.label_modified.Text = "Modified on " + horizon_temp.datemodified.ToString();
 
-                Color t = ((System.Windows.Forms.Button)button_colour).BackColor;
-
-                this.current_color = t;
+                this.current_color = button_colour.BackColor;
 
                 this.listBox_horizons.Items.Add(horizon_master.group[0].horizons[k].horizon_name);
                 this.listBox_horizons.SelectedIndex = k;
@@ -1043,9 +1027,8 @@ namespace SegyJp2Viewer
             // With no selection the first horizon is shown. That relies on at least one horizon
             // existing.
             if (t < 0) t = 0;
-            int j = t;
 
-            horizon horizon_temp = this.horizon_master.group[0].horizons[j];
+            horizon horizon_temp = this.horizon_master.group[0].horizons[t];
 
 
             this.textBox_horizon_name.Text = horizon_temp.horizon_name;
@@ -1054,13 +1037,11 @@ namespace SegyJp2Viewer
 
             // Parses the stored decimal ARGB text. A horizon with a null or non-numeric colour
             // throws here.
-            Color s = System.Drawing.Color.FromArgb(Convert.ToInt32(horizon_temp.color));
-            this.button_colour.BackColor = s;
+            this.button_colour.BackColor = System.Drawing.Color.FromArgb(Convert.ToInt32(horizon_temp.color));
 
             this.dragPoint1.Series = this.horizon_display_lines[t];
             this.nearestPoint1.Series = this.horizon_display_lines[t];
-            Color v = System.Drawing.Color.Red;
-            this.nearestPoint1.Pen.Color = v;
+            this.nearestPoint1.Pen.Color = System.Drawing.Color.Red;
 
             this.selected_horizon = t;
         }
@@ -1104,15 +1085,15 @@ namespace SegyJp2Viewer
         {
             if (listBox_horizons.SelectedIndex >= 0)
             {
-                int jackal = listBox_horizons.SelectedIndex;
+                int selected = listBox_horizons.SelectedIndex;
 
                 // Shifts the later horizons down over the deleted one, then drops the last slot.
                 // The chart series and the list are rebuilt from the horizons afterwards.
-                for (int coyote = jackal; coyote < listBox_horizons.Items.Count - 1; coyote++)
+                for (int i = selected; i < listBox_horizons.Items.Count - 1; i++)
                 {
 
 
-                    this.horizon_master.group[0].horizons[coyote] = this.horizon_master.group[0].horizons[coyote + 1];
+                    this.horizon_master.group[0].horizons[i] = this.horizon_master.group[0].horizons[i + 1];
 
                 }
                 horizon[] t;
@@ -1151,17 +1132,16 @@ namespace SegyJp2Viewer
 
                     if (temp_horizon != null)
                     {
-                        System.DateTime rab = System.DateTime.UtcNow;
-                        temp_horizon.datemodified = rab;
+                        temp_horizon.datemodified = System.DateTime.UtcNow;
 
-                        int salmon_count;
+                        int pick_count;
                         // Relies on horizon_display_lines having the same length and order as
                         // horizons. Every non-null horizon needs a display line at the same index.
-                        salmon_count = this.horizon_display_lines[j].XValues.Count;
+                        pick_count = this.horizon_display_lines[j].XValues.Count;
 
-                        this.horizon_master.group[0].horizons[j].picks = new horizonpick[salmon_count];
+                        this.horizon_master.group[0].horizons[j].picks = new horizonpick[pick_count];
 
-                        for (int i = 0; i < salmon_count; i++)
+                        for (int i = 0; i < pick_count; i++)
                         {
                             this.horizon_master.group[0].horizons[j].picks[i] = new horizonpick();
                             this.horizon_master.group[0].horizons[j].picks[i].x = this.horizon_display_lines[j].XValues[i];
@@ -1192,16 +1172,16 @@ namespace SegyJp2Viewer
             //fix the embedded zero length boxes
             j2k8.fix_zero_length_box();
 
-            jp2_box_data yy;
+            jp2_box_data last_box;
 
             //look at the last box in the stream.
             if (j2k8.find_box("hxml"))
             {
                 System.Collections.ArrayList my_array = j2k8.get_box_data();
 
-                yy = (jp2_box_data)my_array[my_array.Count - 1];
+                last_box = (jp2_box_data)my_array[my_array.Count - 1];
 
-                if (string.Compare("hxml", yy.box_label) != 0)
+                if (string.Compare("hxml", last_box.box_label) != 0)
                 {
 
                     System.Windows.Forms.MessageBox.Show("Last box is not a horizon file - consider cleaning sgyjp2 file ");
@@ -1212,7 +1192,7 @@ namespace SegyJp2Viewer
                 else
                 {
                     //we have an existing hxml box at the end of the file.
-                        j2k8.filestream.Position = (long)yy.position;
+                        j2k8.filestream.Position = (long)last_box.position;
 
                 }
             }
