@@ -566,10 +566,6 @@ namespace SegyJp2Viewer
             if ((this.listBox1.Items.Count > 0) && (this.listBox1.SelectedIndex != 0))
             {
                 this.listBox1.SelectedIndex = Math.Max(this.listBox1.SelectedIndex - 1, 0);
-                if (this.listBox1.SelectedIndex < 0)
-                {
-                    this.listBox1.SelectedIndex = 0;
-                }
                 this.ZoomToSelectionN(this.listBox1.SelectedIndex);
             }
         }
